@@ -28,8 +28,7 @@ public class JobTests : Play
     [Fact]
     public void BoardHasCastleLandExitAndUndiscoveredCells()
     {
-        Launch();
-        ToBoard();
+        Board();
         var castle = Tagged("Castle").Single();
         var land = Tagged("Land");
         var tiles = land.Concat(Tagged("UndiscoveredLand")).Append(castle).Append(TheExit).ToArray();
@@ -45,8 +44,7 @@ public class JobTests : Play
     public void ConqueringLandRevealsItsNeighboursWithMonsters()
     {
         Chances(1, -1, -1);
-        Launch();
-        ToBoard();
+        Board();
         var tile = Frontier();
         var hidden = Around(tile, "UndiscoveredLand");
         Click(tile);
@@ -59,21 +57,27 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void MonstersStepTowardTheCastleDuringTheirTurn()
+    public void MonstersStepTowardTheCastleAndKillWhileClicksAreLocked()
     {
         Chances(1, -1, -1);
-        Launch();
-        ToBoard();
+        Board();
         Click(Frontier());
         Assert.False(Manager.clicksLocked());
         Click(Frontier());
-        Assert.True(Manager.clicksLocked());
         var castle = Tagged("Castle").Single();
         var before = Monsters.ToDictionary(m => m, m => Distance(m, castle));
+        var land = Frontier();
+        Click(land);
+        Click(Monsters.First());
+        Assert.True(Manager.clicksLocked());
+        Assert.True(Alive(land));
+        Assert.Equal(before.Count, Monsters.Length);
         Engine.Wait(1);
         Assert.False(Manager.clicksLocked());
         Assert.Contains("(sound) Monsters' turn", said.ToString());
-        Assert.NotEmpty(Monsters);
+        // Some monster stepped onto another one and killed it.
+        Assert.InRange(Monsters.Length, 1, before.Count - 1);
+        Assert.Equal(Monsters.Length, Monsters.Select(m => (m.transform.position.x, m.transform.position.y)).Distinct().Count());
         Assert.All(Monsters, m => Assert.Equal(before[m] - 1, Distance(m, castle)));
     }
 
@@ -81,8 +85,7 @@ public class JobTests : Play
     public void ClickingAMonsterKillsItAndHandsTheTurnOn()
     {
         Chances(1, -1, -1);
-        Launch();
-        ToBoard();
+        Board();
         Click(Frontier());
         var monster = Monsters.First();
         Click(monster);
@@ -95,9 +98,7 @@ public class JobTests : Play
     public void AMonsterAtTheCastleLosesTheGameThenRestartsLevelOne()
     {
         Chances(1, -1, -1);
-        Launch();
-        Levels.NextLevel();
-        ToBoard();
+        Board(1);
         Click(Frontier());
         Click(Frontier());
         Engine.Wait(1);
@@ -115,8 +116,7 @@ public class JobTests : Play
     public void TheExitLeadsToTheNextLevelOnceLandTouchesIt()
     {
         Chances(0, -1, -1);
-        Launch();
-        ToBoard();
+        Board();
         WalkToExit();
         Assert.Equal("Screen", Engine.ActiveScene);
         Assert.Equal(1, Levels.current_level);
@@ -129,9 +129,7 @@ public class JobTests : Play
         Chances(0, -1, -1);
         Scenes.persistentManager.GetComponent<PersistentManager>().monster_proba = new AnimationCurve(
             new Keyframe(0.3f, 0), new Keyframe(0.33f, 1), new Keyframe(0.34f, 1), new Keyframe(0.4f, 0));
-        Launch();
-        Levels.NextLevel();
-        ToBoard();
+        Board(1);
         var tile = Frontier();
         var hidden = Around(tile, "UndiscoveredLand").Length;
         Click(tile);

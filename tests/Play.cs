@@ -69,9 +69,15 @@ public abstract class Play : IDisposable
         Engine.Click(3, 0);
     }
 
-    /// <summary>From scene Screen to a started scene Main.</summary>
-    protected static void ToBoard()
+    /// <summary>Launch, then as many levels passed as asked, then a started scene Main.</summary>
+    protected static void Board(int level = 0)
     {
+        Launch();
+        for (int passed = 0; passed < level; passed++)
+        {
+            Levels.NextLevel();
+            Engine.Frame();
+        }
         Engine.Wait(1.1);
         Engine.Frame();
     }

@@ -10,8 +10,7 @@ public class RuleTests : Play
     public void TheWindowAroundACellIsClampedAtTheBoardsEdges()
     {
         Chances(0, -1, -1);
-        Launch();
-        ToBoard();
+        Board();
         var castle = Tagged("Castle").Single();
         Assert.Equal(0f, castle.transform.position.x);
         Assert.Equal(5, Tagged("Land").Length);
@@ -25,44 +24,10 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void ClicksAreIgnoredWhileTheMonstersPlay()
-    {
-        Chances(1, -1, -1);
-        Launch();
-        ToBoard();
-        Click(Frontier());
-        Click(Frontier());
-        var land = Frontier();
-        var monster = Monsters.First();
-        Click(land);
-        Click(monster);
-        Assert.True(Alive(land));
-        Assert.True(Alive(monster));
-    }
-
-    [Fact]
-    public void AMonsterSteppingOntoAnotherKillsIt()
-    {
-        Chances(1, -1, -1);
-        Launch();
-        ToBoard();
-        Click(Frontier());
-        Click(Frontier());
-        var count = Monsters.Length;
-        Engine.Wait(1);
-        Assert.True(Monsters.Length < count);
-        Assert.Equal(Monsters.Length, Monsters.Select(m => (m.transform.position.x, m.transform.position.y)).Distinct().Count());
-    }
-
-    [Fact]
     public void TheExitIsRefusedUntilLandTouchesItAndWinsAfterTheLastLevel()
     {
         Chances(0, -1, -1);
-        Launch();
-        Levels.NextLevel();
-        Engine.Frame();
-        Levels.NextLevel();
-        ToBoard();
+        Board(2);
         Click(TheExit);
         Assert.Equal("Main", Engine.ActiveScene);
         WalkToExit();
@@ -76,8 +41,7 @@ public class RuleTests : Play
     public void GlobalMonstersComeAfterTheFirstTurnsUnlessACurveIsNegative(float firstTurn, float max, bool spawns)
     {
         Chances(0, firstTurn, max);
-        Launch();
-        ToBoard();
+        Board();
         var seen = new HashSet<GameObject>();
         for (int turn = 1; turn <= 4; turn++)
         {

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FrameTime = 0.02f;
+        const float FrameTime = 0.02f;
 
         class Routine
         {
@@ -29,7 +29,7 @@ namespace UnityEngine
         static (float x, float y)? click;
         static long frame;
 
-        public static double time => frame * (double)FrameTime;
+        static double time => frame * (double)FrameTime;
         public static string ActiveScene { get; private set; }
         public static IReadOnlyList<GameObject> Objects => objects;
 
