@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -13,6 +14,7 @@ public static class Program
     /// <summary>An optional whole number seeds the chance, for a board that can be replayed.</summary>
     public static void Main(string[] args)
     {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Scenes.Setup();
         if (args.Length > 0) UnityEngine.Random.InitState(int.Parse(args[0]));
         SceneManager.LoadScene("Start");
