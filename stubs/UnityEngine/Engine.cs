@@ -115,8 +115,8 @@ namespace UnityEngine
 
         static void StartAll()
         {
-            for (var waiting = Behaviours().Where(b => !b.started).ToList(); waiting.Count > 0;
-                 waiting = Behaviours().Where(b => !b.started).ToList())
+            List<MonoBehaviour> waiting;
+            while ((waiting = Behaviours().Where(b => !b.started).ToList()).Count > 0)
             {
                 foreach (var behaviour in waiting)
                 {
