@@ -69,10 +69,7 @@ namespace UnityEngine
             StartAll();
             foreach (var behaviour in Behaviours().Where(b => b.started)) Send(behaviour, "Update");
             foreach (var routine in routines.ToList())
-            {
-                if (routine.owner.gameObject.destroyed) routines.Remove(routine);
-                else if (time + 1e-9 >= routine.until && !Step(routine)) routines.Remove(routine);
-            }
+                if (time + 1e-9 >= routine.until && !Step(routine)) routines.Remove(routine);
             StartAll();
             foreach (var gone in toDestroy) { objects.Remove(gone); gone.destroyed = true; }
             toDestroy.Clear();
