@@ -68,15 +68,14 @@ public static class Scenes
         {
             var manager = Make("game manager", -1, -1, null, "GameManager");
             var game = manager.AddComponent<GameManager>();
-            (game.default_tile, game.land_tile, game.conquished_tile, game.castle_tile, game.exit_tile, game.undiscoveredLand_tile)
-                = (undiscoveredLand, land, conquishedLand, castle, exit, undiscoveredLand);
+            var tiles = (undiscoveredLand, land, conquishedLand, castle, exit, undiscoveredLand);
+            (game.default_tile, game.land_tile, game.conquished_tile, game.castle_tile, game.exit_tile, game.undiscoveredLand_tile) = tiles;
             game.monster_prefab = monster;
             game.monstersTurnSound = new AudioClip("Monsters' turn", 0.5f);
             game.monsterDieSound = new AudioClip("Monster dies", 0.3f);
             game.playerLostSound = new AudioClip("You lost", 1);
             var board = manager.AddComponent<Generator>();
-            (board.default_tile, board.land_tile, board.conquished_tile, board.castle_tile, board.exit_tile, board.undiscoveredLand_tile)
-                = (undiscoveredLand, land, conquishedLand, castle, exit, undiscoveredLand);
+            (board.default_tile, board.land_tile, board.conquished_tile, board.castle_tile, board.exit_tile, board.undiscoveredLand_tile) = tiles;
             (board.minX, board.maxX, board.minY, board.maxY, board.tile_step) = (0, 7, 0, 5, 1);
             manager.AddComponent<AudioSource>();
         });
