@@ -128,14 +128,12 @@ public class GameManager : MonoBehaviour
         // Additionally, each turn the monsters also  have another chance to appear in regions that you just discovered. So if the player goes past north, monsters may spawn there.
         uint ran_x, ran_y;
         uint iter = 0;
-        // Keeps drawing while the cell is occupied and still discovered; an undiscovered cell is
-        // taken even if a monster is on it.
+        // Keeps drawing while the cell is occupied, discovered or not.
         do {
             ran_x = (uint) Random.Range(0f,width);
             ran_y = (uint) Random.Range(0f,height);
             iter++;
-        } while (iter < 1000
-                 && ( thereis_monster(ran_x, ran_y) && !(tiles[ran_x][ran_y].CompareTag("UndiscoveredLand"))));
+        } while (iter < 1000 && thereis_monster(ran_x, ran_y));
 
         // After 1000 draws without a free cell, no monster is spawned this time.
         if(iter >= 1000){
@@ -248,8 +246,9 @@ public class GameManager : MonoBehaviour
 
                 if(tiles[i][j].CompareTag("UndiscoveredLand")){
                     ReplaceTile(tiles[i][j],land_tile);
-                    // Each newly revealed tile spawns a monster with probability monster_proba.
-                    if(Random.Range(0f,1f) < monster_proba){
+                    // Each newly revealed tile spawns a monster with probability monster_proba,
+                    // unless a monster already stands there.
+                    if(Random.Range(0f,1f) < monster_proba && !thereis_monster(i, j)){
                         newMonster(i,j);
                     }
                 }

@@ -47,6 +47,8 @@ public class JobTests : Play
         Board();
         var tile = Frontier();
         var hidden = Around(tile, "UndiscoveredLand");
+        // A monster already on a hidden cell keeps it: no second one spawns over it.
+        Manager.newMonster((uint)hidden[0].transform.position.x, (uint)hidden[0].transform.position.y);
         Click(tile);
         Assert.False(Alive(tile));
         Assert.Single(Tagged("ConquishedLand"), c => Distance(c, tile) == 0);
@@ -79,6 +81,12 @@ public class JobTests : Play
         Assert.InRange(Monsters.Length, 1, before.Count - 1);
         Assert.Equal(Monsters.Length, Monsters.Select(m => (m.transform.position.x, m.transform.position.y)).Distinct().Count());
         Assert.All(Monsters, m => Assert.Equal(before[m] - 1, Distance(m, castle)));
+        // A global monster takes the one free cell, never one that a monster holds.
+        var free = Enumerable.Range(0, 48).Select(c => ((uint)(c % 8), (uint)(c / 8)))
+                             .Where(c => !Manager.thereis_monster(c.Item1, c.Item2)).ToList();
+        foreach (var (x, y) in free.Skip(1)) Manager.newMonster(x, y);
+        Manager.SpawnGlobalMonster();
+        Assert.True(Manager.thereis_monster(free[0].Item1, free[0].Item2));
     }
 
     [Fact]
