@@ -10,8 +10,16 @@ public class ChangementScene : MonoBehaviour
 
     public string[] Scene_names;
     int currentScene;
+    static ChangementScene instance;
     void Start()
     {
+        // The copy made when its own scene loads again gives way to the one kept alive.
+        if (instance != null)
+        {
+            Destroy(transform.gameObject);
+            return;
+        }
+        instance = this;
         // Keeps this object across scene loads so the arrow keys keep working in every listed
         // scene.
         DontDestroyOnLoad(transform.gameObject);

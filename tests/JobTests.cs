@@ -167,6 +167,8 @@ public class JobTests : Play
         Assert.Equal("Lost", Engine.ActiveScene);
         Engine.Press(KeyCode.RightArrow);
         Assert.Equal("Start", Engine.ActiveScene);
+        Engine.Frame();
+        Assert.Single(Engine.Objects, o => o.GetComponent<ChangementScene>() != null);
         Engine.Press(KeyCode.RightArrow);
         Assert.Equal("Win", Engine.ActiveScene);
         Assert.True(Alive(switcher));

@@ -36,6 +36,7 @@ namespace UnityEngine
         /// <summary>Forgets every object, routine, scene and input: a fresh engine.</summary>
         public static void Reset()
         {
+            foreach (var gone in objects) gone.destroyed = true;
             objects.Clear(); toDestroy.Clear(); scenes.Clear(); routines.Clear();
             pendingScene = ActiveScene = null; key = null; click = null; frame = 0;
         }

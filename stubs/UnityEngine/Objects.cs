@@ -33,6 +33,13 @@ namespace UnityEngine
         public static void Destroy(GameObject obj) => Engine.toDestroy.Add(obj);
 
         public static void DontDestroyOnLoad(GameObject obj) => obj.persistent = true;
+
+        // As in Unity, a destroyed object compares equal to null.
+        static bool Alive(Object o) => o is GameObject g ? !g.destroyed : o is Component c ? !c.gameObject.destroyed : o is not null;
+        public static bool operator ==(Object a, Object b) => Alive(a) ? ReferenceEquals(a, b) : !Alive(b);
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object other) => ReferenceEquals(this, other);
+        public override int GetHashCode() => base.GetHashCode();
     }
 
     public class GameObject : Object
