@@ -17,8 +17,10 @@ public class LaunchGame : MonoBehaviour
     }
     void OnMouseDown()
     {
-        // Makes the PersistentManager that the later scenes look up by tag.
-        GameObject p_manager = Instantiate(persistentManager);
+        // Makes the PersistentManager that the later scenes look up by tag, unless one is kept
+        // from an earlier launch.
+        GameObject p_manager = GameObject.FindGameObjectWithTag("PersistentManager");
+        if (p_manager == null) p_manager = Instantiate(persistentManager);
         UnityEngine.SceneManagement.SceneManager.LoadScene("Screen");
 
     }
