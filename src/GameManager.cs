@@ -33,13 +33,13 @@ public class GameManager : MonoBehaviour
     bool clickslocked;
     uint turn_number;
     uint first_turn_globalmonsters;
-    /// <summary>
-    /// Grid index (i, j) maps to world position (min_X + i*step, min_Y + j*step).
-    /// </summary>
     uint maxglobalmonsters_perturn;
     // boundaries and size of the tiles array
     uint width;
     uint height;
+    /// <summary>
+    /// Grid index (i, j) maps to world position (min_X + i*step, min_Y + j*step).
+    /// </summary>
     float min_X;
     float max_X;
     float min_Y;

@@ -1,10 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Level difficulty comes from the curves, evaluated at current_level / nb_levels.
+/// </summary>
 public class PersistentManager : MonoBehaviour
 {
-    /// <summary>
-    /// Level difficulty comes from the curves, evaluated at current_level / nb_levels.
-    /// </summary>
     public int nb_levels;
     public Sprite[] levels_screens; //indexed same as the levels.
     public AnimationCurve monster_proba;

@@ -5,10 +5,6 @@ using UnityEngine;
 // attached on intro lands, following design choice.
 public class TranslateScaleOnStart : MonoBehaviour
 {
-    /// <summary>
-    /// Runs once on start, from the starting state to scale times its size and translate, over
-    /// nb_iter + 1 steps.
-    /// </summary>
     public float scale;
     public Vector3 translate;
     Vector3 iniScale;
@@ -30,9 +26,13 @@ public class TranslateScaleOnStart : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Runs once on start, from the starting state to scale times its size and translate, over
+    /// nb_iter + 1 steps.
+    /// </summary>
     IEnumerator InBetween()
     {
-        // nb_iter of 0 gives a NaN t and a zero wait, so it must be at least 1.
+        // nb_iter of 0 gives a NaN t and an endless wait, so it must be at least 1.
         for(int i = 0; i <= nb_iter; i++){
             float t = i / (float) nb_iter;
             transform.localScale = iniScale*(1f - t + t*scale);
