@@ -218,10 +218,10 @@ public class GameManager : MonoBehaviour
         float y = originalTile.transform.position.y;
 
         // Uses z = 0 whatever the original tile's depth was.
-        GameObject conquishedLand = Instantiate(new_tile_prefab, new Vector3(x,y,0), Quaternion.identity);
+        GameObject newTile = Instantiate(new_tile_prefab, new Vector3(x,y,0), Quaternion.identity);
 
         // The new tile replaces and destroys the old one in the grid.
-        SetTile(conquishedLand, originalTile.transform.position.x, originalTile.transform.position.y);
+        SetTile(newTile, originalTile.transform.position.x, originalTile.transform.position.y);
     }
 
     public void discoverAround(GameObject tile){

@@ -57,8 +57,8 @@ public class Generator : MonoBehaviour
         width = (uint) ((maxX-minX) / tile_step + 1.0f);
         height = (uint) ((maxY-minY) / tile_step + 1.0f);
 
-        GameObject mana = GameObject.FindGameObjectWithTag("GameManager");
-        mana.GetComponent<GameManager>().setTileBoardSize(minX,maxX,minY,maxY,tile_step);
+        GameObject manager = GameObject.FindGameObjectWithTag("GameManager");
+        manager.GetComponent<GameManager>().setTileBoardSize(minX,maxX,minY,maxY,tile_step);
 
         occupancy_grid = new bool[width][];
         for (uint i = 0; i < width; i++){
