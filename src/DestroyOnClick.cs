@@ -22,9 +22,9 @@ public class DestroyOnClick : MonoBehaviour
     void OnMouseDown()
     {
         Debug.Log("Clicked!");
-        StartCoroutine(LifeSpawn());
+        StartCoroutine(LifeSpan());
     }
-    IEnumerator LifeSpawn()
+    IEnumerator LifeSpan()
     {
         // With wait at zero the object is still removed only after yielding, not within the click
         // handler.

@@ -33,10 +33,10 @@ public class TranslateAndScaleOnClick : MonoBehaviour
         Debug.Log("Clicked!");
         if(!is_scaled){
             gameObject.GetComponent<AudioSource>().PlayOneShot(onClick);
-            StartCoroutine(LifeSpawn());
+            StartCoroutine(GrowMoveAndReturn());
         }
     }
-    IEnumerator LifeSpawn()
+    IEnumerator GrowMoveAndReturn()
     {
         // Saves the starting state so the return trip comes back to it exactly.
         Vector3 iniPos = transform.position;
