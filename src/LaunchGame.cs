@@ -19,8 +19,7 @@ public class LaunchGame : MonoBehaviour
     {
         // Makes the PersistentManager that the later scenes look up by tag, unless one is kept
         // from an earlier launch.
-        GameObject p_manager = GameObject.FindGameObjectWithTag("PersistentManager");
-        if (p_manager == null) p_manager = Instantiate(persistentManager);
+        if (GameObject.FindGameObjectWithTag("PersistentManager") == null) Instantiate(persistentManager);
         UnityEngine.SceneManagement.SceneManager.LoadScene("Screen");
 
     }
