@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of ../shared/jobs.md, in its order.</summary>
+/// <summary>One test a job of the game, from the launch to the music.</summary>
 public class JobTests : Play
 {
     [Fact]
